@@ -88,7 +88,7 @@ public class EnemyBot : MonoBehaviour
 
     }
     
-    void OnBecomeInvisible()
+    void OnBecameInvisible()
     {
         FindObjectOfType<GlobalExec>().ScoreManager(-10f);
         
