@@ -38,8 +38,8 @@ public class Beam : MonoBehaviour
             if (hit.collider != null)
             {
                 beamLight.SetPosition(0, player.transform.position);
-                // Offset runs from the hit point toward the muzzle.
-                beamLenght = player.transform.position - hit.transform.position;
+                // Offset runs from the muzzle to the hit point.
+                beamLenght = hit.transform.position - player.transform.position;
                 beamLight.SetPosition(1, player.transform.position + beamLenght);
                 Debug.Log("Beam");
                 Debug.Log(player.transform.position.ToString());
