@@ -68,14 +68,15 @@ public static class Program
         foreach (Canvas canvas in Canvases())
         {
             screen.AppendLine("[" + canvas.name + "]");
-            foreach (GameObject g in Below(canvas.transform))
+            List<GameObject> shown = Below(canvas.transform).ToList();
+            foreach (GameObject g in shown)
             {
                 if (g.GetComponent<Text>() is Text text && text.enabled)
                     screen.AppendLine("  " + g.name + ": " + text.text.TrimEnd().Replace("\n", "\n    "));
                 if (g.GetComponent<Image>() is Image image && image.enabled)
                     screen.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0}: height {1:0.00}", g.name, g.transform.localScale.y));
             }
-            screen.AppendLine("  buttons: " + string.Join(" ", Below(canvas.transform).Where(g => g.GetComponent<Button>() != null).Select(g => g.name)));
+            screen.AppendLine("  buttons: " + string.Join(" ", shown.Where(g => g.GetComponent<Button>() != null).Select(g => g.name)));
         }
         screen.Append("in view:");
         var drawn = Engine.scene.Where(g => g.transform.parent == null && !Scene.Scenery.Contains(g) && Engine.InView(g.transform.position));
