@@ -20,7 +20,7 @@ public class Beam : MonoBehaviour
     public void BeamC(GameObject player, int rechargeTimer, int slot)
     {
         beamLight = player.AddComponent<LineRenderer>();
-        beamLight.useWorldSpace = false;
+        beamLight.useWorldSpace = true;
         beamLight.SetWidth(1, 1);
         this.player = player.transform.GetChild(slot);
         this.rechargeTimer = rechargeTimer;

@@ -340,6 +340,7 @@ public class JobTests : GameTest
         beam.Shoot(1);
         Assert.Equal(new Vector3(0, -35), line.GetPosition(0));
         Assert.Equal(new Vector3(0, 10), line.GetPosition(1));
+        Assert.True(line.useWorldSpace);
         Assert.Contains("Beam\n(0.00, -35.00, 0.00)\nEnemy\n", log.ToString());
         target.transform.position = new Vector3(40, 10);
         for (int i = 0; i < 4; i++) beam.Shoot(1);
