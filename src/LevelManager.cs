@@ -54,6 +54,8 @@ public class LevelManager : MonoBehaviour
             starsAnimation = 0f;
             requirement = 0;
             level++;
+            // After the last row there is no row to load and no shop: Update shows the game-won screen.
+            if (level == 10) return;
             ScaleLevel();
             // The next level is loaded before the shop opens, so stats apply once play resumes.
             GetComponent<ShopManager>().OpenShop();
