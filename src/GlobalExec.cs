@@ -70,7 +70,7 @@ public class GlobalExec : MonoBehaviour
         {
             // Fraction of current health over maximum health from the shop stats; scales the bar
             // vertically.
-            float res = ((float)this.player.GetComponent<Health>().health / GetComponent<ShopManager>().playerStats[2]);
+            float res = this.player.GetComponent<Health>().health / GetComponent<ShopManager>().playerStats[2];
             hpbar.transform.localScale = new Vector3(1, res, 1);
         }
 
@@ -84,7 +84,7 @@ public class GlobalExec : MonoBehaviour
             Vector3 pos = new Vector3(Random.Range(-62, 62), 100, 0);
             if (maxEnemy < maxEnemies && spawn <= 0f)
             {
-                GameObject smt = (GameObject)Instantiate(enemyPrefab, pos, Quaternion.Euler(0, 0, 180));
+                GameObject smt = Instantiate(enemyPrefab, pos, Quaternion.Euler(0, 0, 180));
                 smt.GetComponent<EnemyBot>().Init(enemyStats);
                 spawn = spawnTime;
             }
@@ -100,7 +100,7 @@ public class GlobalExec : MonoBehaviour
         // Zeroing spawnTime afterwards ensures only one boss spawns per level.
         if (spawning == true && spawnTime == 1f)
         {
-            GameObject smt = (GameObject)Instantiate(bossPrefab, new Vector3(0, 100), Quaternion.Euler(0, 0, 180));
+            GameObject smt = Instantiate(bossPrefab, new Vector3(0, 100), Quaternion.Euler(0, 0, 180));
             smt.GetComponent<EnemyBot>().Init(enemyStats);
             spawnTime = 0;
 

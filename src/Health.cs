@@ -34,7 +34,7 @@ public class Health : MonoBehaviour
         if (isPlayer == 1)
         {
             ShieldPrefab = FindObjectOfType<Container>().ShieldPrefab;
-            shieldSprite = (GameObject)Instantiate(ShieldPrefab, transform.position, transform.rotation);
+            shieldSprite = Instantiate(ShieldPrefab, transform.position, transform.rotation);
             shieldSprite.transform.parent = transform;
             shieldSprite.transform.localPosition = new Vector3(0, 0, 1);
         }
@@ -109,7 +109,7 @@ public class Health : MonoBehaviour
                 // was destroyed then.
                 if(shield == 0)
                 {
-                    shieldSprite = (GameObject)Instantiate(ShieldPrefab, transform.position, transform.rotation);
+                    shieldSprite = Instantiate(ShieldPrefab, transform.position, transform.rotation);
                     shieldSprite.transform.parent = transform;
                     shieldSprite.transform.localPosition = new Vector3(0, 0, 1);
                 }
