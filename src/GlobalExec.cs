@@ -58,8 +58,7 @@ public class GlobalExec : MonoBehaviour
         if (spawning == true)
         {
             this.score += score;
-            int pom = (int)this.score;
-            scoreText.text = pom.ToString();
+            scoreText.text = ((int)this.score).ToString();
             GetComponent<ScoreManager>().currentScore = (int)this.score;
         }
         
