@@ -79,12 +79,12 @@ public class GlobalExec : MonoBehaviour
     {
         if (spawning == true)
         {
-            int maxEnemy = GameObject.FindGameObjectsWithTag("Enemy").Length;
+            int enemyCount = GameObject.FindGameObjectsWithTag("Enemy").Length;
             Vector3 pos = new Vector3(Random.Range(-62, 62), 100, 0);
-            if (maxEnemy < maxEnemies && spawn <= 0f)
+            if (enemyCount < maxEnemies && spawn <= 0f)
             {
-                GameObject smt = Instantiate(enemyPrefab, pos, Quaternion.Euler(0, 0, 180));
-                smt.GetComponent<EnemyBot>().Init(enemyStats);
+                GameObject enemy = Instantiate(enemyPrefab, pos, Quaternion.Euler(0, 0, 180));
+                enemy.GetComponent<EnemyBot>().Init(enemyStats);
                 spawn = spawnTime;
             }
             else if (spawn > 0f)
@@ -99,8 +99,8 @@ public class GlobalExec : MonoBehaviour
         // Zeroing spawnTime afterwards ensures only one boss spawns per level.
         if (spawning == true && spawnTime == 1f)
         {
-            GameObject smt = Instantiate(bossPrefab, new Vector3(0, 100), Quaternion.Euler(0, 0, 180));
-            smt.GetComponent<EnemyBot>().Init(enemyStats);
+            GameObject boss = Instantiate(bossPrefab, new Vector3(0, 100), Quaternion.Euler(0, 0, 180));
+            boss.GetComponent<EnemyBot>().Init(enemyStats);
             spawnTime = 0;
 
 
